@@ -33,7 +33,7 @@ public class ModeSelectMenu : MonoBehaviour
 		// StopCoroutine by name does not stop a coroutine started from an IEnumerator, so this
 		// line has no effect on the StartCoroutine call below.
 		StopCoroutine("startGameAction");
-		StartCoroutine(startGameAction(GameMode.Normal));
+		StartCoroutine(startGameAction(GameMode.NormalMode));
 	}
 	
 	public void onHardModeSelected() {
@@ -79,6 +79,7 @@ public class ModeSelectMenu : MonoBehaviour
 		// Set after the fade so the current scene never sees the new mode while it is still
 		// visible.
 		Game.gameMode = gameMode;
+		Game.hardMode = gameMode == GameMode.HardMode;
 		CleanUp ();
 		Application.LoadLevel("Intro");
 		yield return null;

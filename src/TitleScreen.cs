@@ -28,6 +28,8 @@ public class TitleScreen : MonoBehaviour
 	private bool alphaUp = true;
 	
 	public void Start () {
+		// Reads the saved unlocks and sound settings each time the title opens, the program's start.
+		Main.Init();
 	    basePosition = logo.transform.localPosition;
 		AudioManager.Instance.PlayMusic("menu");
 		TransitionScript.Instance.FadeIn();

@@ -32,7 +32,7 @@ public class UpgradeMenu : MonoBehaviour
 		
 		// Achievements are checked when the menu opens. Endless level 15 and up grants only
 		// ENDLESS_MASTER, and 5 to 14 grants ENDLESS_FUN.
-		if(Game.gameMode == GameMode.Normal && Game.Instance.map.currentLevel == 1) {
+		if(Game.gameMode == GameMode.NormalMode && Game.Instance.map.currentLevel == 1) {
 			AchievementHandler.Instance.SetValue(ACHIEVEMENT.NOOB, 1);
 		} else if(Game.gameMode == GameMode.EndlessMode) {
 			if(Game.Instance.map.currentLevel >= 15) {

@@ -30,7 +30,7 @@ public class WinMenu : CustomWindow {
 		// The high score is stored before unlocking, and both happen before the player can act.
 		Main.storeHighScore(score, true);
 		
-		if(Game.gameMode == GameMode.Normal) {
+		if(Game.gameMode == GameMode.NormalMode) {
 			AchievementHandler.Instance.SetValue(ACHIEVEMENT.CHAMPION, 1);
 		} else if(Game.gameMode == GameMode.HardMode) {
 			AchievementHandler.Instance.SetValue(ACHIEVEMENT.TOO_EASY, 1);

@@ -1,0 +1,8 @@
+public enum ACHIEVEMENT {
+    NOOB,
+    ENDLESS_FUN,
+    ENDLESS_MASTER,
+    HELPING_HAND,
+    CHAMPION,
+    TOO_EASY
+}

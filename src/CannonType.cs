@@ -1,0 +1,5 @@
+public enum CannonType {
+    straight,
+    TiltedCannon,
+    DownCannon
+}

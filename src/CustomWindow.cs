@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the end-of-run windows.
+/// </summary>
+public class CustomWindow : MonoBehaviour {
+}

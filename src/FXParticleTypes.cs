@@ -1,0 +1,5 @@
+public enum FXParticleTypes {
+    SMALL_FLASH,
+    PICKUP_GFX,
+    DEATH_GFX
+}

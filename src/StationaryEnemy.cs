@@ -1,0 +1,8 @@
+/// <summary>
+/// An enemy that never moves.
+/// </summary>
+public class StationaryEnemy : Enemy {
+    public override void handleMovement(float dt) {
+        updateRect();
+    }
+}
