@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Base of every enemy. The spawn path makes it alive with 1 health before ResetVariables, since
-/// not every ResetVariables calls base. The player's attack hits it once per swing: a hit makes it
-/// invulnerable until its hit flash ends, which outlasts a swing.
+/// not every ResetVariables calls base. The player's attack hits it once per swing: it cannot be
+/// hit again while its hit flash runs, which outlasts a swing.
 /// </summary>
 public class Enemy : Entity {
     public int health;
@@ -58,25 +58,26 @@ public class Enemy : Entity {
         if (hitTimer >= hitTimerMax) {
             hit = false;
             hitTimer = 0;
-            invulnerable = false;
             hitSprite.gameObject.SetActive(false);
         }
     }
 
     /// <summary>
-    /// Takes one health; returns true when that killed it.
+    /// Takes one health while alive; returns true when it has none left.
     /// </summary>
     public virtual bool takeHit() {
-        health--;
-        hit = true;
-        hitTimer = 0;
-        invulnerable = true;
-        if (health <= 0) {
-            die();
-            return true;
+        if (alive) {
+            health--;
+            hit = true;
+            hitTimer = 0;
+            if (health <= 0) {
+                die();
+            }
+            else {
+                AudioManager.Instance.PlaySound("enemy_hit");
+            }
         }
-        AudioManager.Instance.PlaySound("enemy_hit");
-        return false;
+        return health <= 0;
     }
 
     /// <summary>
@@ -103,7 +104,7 @@ public class Enemy : Entity {
     /// </summary>
     public virtual void PlayerCollision() {
         Player player = Game.Instance.player;
-        if (player.attacking && !invulnerable && collisionRect.Intersects(player.attackRect)) {
+        if (player.attacking && !hit && collisionRect.Intersects(player.attackRect)) {
             takeHit();
         }
         else if (collisionRect.Intersects(player.collisionRect)) {
