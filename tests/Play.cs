@@ -24,6 +24,13 @@ public static class Play
         Host.Boot(debug, level);
     }
 
+    /// <summary>Starts the program again with what the last run saved.</summary>
+    public static void Restart()
+    {
+        PlayerPrefs.FilePath = Prefs;
+        Host.Boot(false, 0);
+    }
+
     /// <summary>From the title through mode select and the intro into the first level.</summary>
     public static void StartGame(string mode = "normal", bool debug = false, int level = 0)
     {
