@@ -202,7 +202,7 @@ public static class Scenes
         TutorialMenu tutorial = Obj("TutorialMenu", null, false).AddComponent<TutorialMenu>();
         hud.tutorialMenu = tutorial;
         tutorial.fadeLayer = Fade("tutorialFade");
-        Text("tutorialText", tutorial.gameObject, "HOLD LEFT OR RIGHT TO RUN, JUMP OVER GAPS, ATTACK ENEMIES");
+        Text("tutorialText", tutorial.gameObject, "HOLD LEFT OR RIGHT TO RUN, TAP JUMP AND ATTACK");
         Button("close", tutorial.gameObject, tutorial, "onCloseTutorial");
         Button("dontShowAgain", tutorial.gameObject, tutorial, "onDontShowAgain");
 
