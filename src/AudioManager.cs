@@ -18,7 +18,6 @@ public class AudioManager : MonoBehaviour {
 	/// The track asked for last; it plays while music is on.
 	/// </summary>
 	public string music;
-	public string lastSound;
 	public int soundsPlayed;
 
 	void Awake() {
@@ -36,7 +35,6 @@ public class AudioManager : MonoBehaviour {
 
 	public void PlaySound(string name) {
 		if(sfxEnabled) {
-			lastSound = name;
 			soundsPlayed++;
 		}
 	}

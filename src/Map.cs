@@ -10,7 +10,6 @@ using UnityEngine;
 /// </summary>
 public class Map : MonoBehaviour {
     public int currentLevel;
-    public int mapW;
     public int mapH;
     public int playerStartX;
     public int playerStartY;
@@ -43,12 +42,11 @@ public class Map : MonoBehaviour {
         string layout = Resources.Load<TextAsset>(bossLevel ? "Levels/boss" : "Levels/level").text;
         string[] lines = layout.Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
         mapH = lines.Length;
-        mapW = lines[0].Length;
-        tiles = new int[mapH, mapW];
+        tiles = new int[mapH, lines[0].Length];
 
         for (int line = 0; line < mapH; line++) {
             int row = mapH - 1 - line;
-            for (int col = 0; col < mapW; col++) {
+            for (int col = 0; col < lines[line].Length; col++) {
                 spawn(lines[line][col], col, row);
             }
         }
