@@ -40,6 +40,20 @@ public class LevelTests
     }
 
     [Fact]
+    public void SolidTilesStopThePlayerFromTheSideAndCarryItFromBelow()
+    {
+        StartGame();
+        Only<Bat>();
+        PlacePlayer(12, 1);
+        Run("hold right", "wait 1");
+        Assert.Equal(14 * 32 - 8, player.x, 1);
+        Run("click jump", "wait 1.5", "release right");
+        Assert.True(player.x > 14 * 32, "over the step");
+        Assert.Equal(2 * 32 + 12, player.y, 1);
+        Assert.False(player.airborne);
+    }
+
+    [Fact]
     public void ExitOpensTheUpgradeMenuAndOkAppliesThePickAndStartsTheNextLevel()
     {
         StartGame();
