@@ -13,7 +13,7 @@ using UnityEngine;
 ///   hold NAME        press NAME and keep it held;  release NAME  lets it go
 ///   key KEY          press a key: escape (back), r, 1-4 (debug build)
 ///   focus on|off     give or take the window's focus
-///   show             the scene, the music, the player, every text and button on screen
+///   show             the scene, the music, the player, the camera, every text and button on screen
 /// Options: --debug makes a debug build; --level N sets the Main scene's Map.currentLevel.
 /// </summary>
 public static class Host
@@ -138,7 +138,11 @@ public static class Host
             output.WriteLine("level " + game.map.currentLevel + " (" + Game.gameMode + ")   player: x " + Math.Round(player.x) + ", y " + Math.Round(player.y)
                 + (player.alive ? string.Empty : ", dead") + "   enemies: " + game.map.enemies.Count(e => e.alive)
                 + "   coins: " + game.map.pickups.Count(p => p.alive) + (game.paused ? "   paused" : string.Empty)
-                + (Time.timeScale != 1 ? "   time scale " + Time.timeScale : string.Empty));
+                + (Time.timeScale != 1 ? "   time scale " + Time.timeScale : string.Empty)
+                + (game.darkLevel.gameObject.activeSelf ? "   dark" : string.Empty));
+            Transform camera = Camera.main.transform;
+            output.WriteLine("camera: x " + Math.Round(camera.position.x) + ", y " + Math.Round(camera.position.y)
+                + (camera.eulerAngles.z != 0 ? ", roll " + Math.Round(camera.eulerAngles.z, 1) : string.Empty));
             if (game.map.boss != null) output.WriteLine("boss health: " + game.map.boss.health + "/" + game.map.boss.maxHealth);
         }
 

@@ -148,7 +148,7 @@ public static class Scenes
         ProCamera2D camView = camera.AddComponent<ProCamera2D>();
         camera.AddComponent<ProCamera2DShake>();
         camera.AddComponent<ProCamera2DNumericBoundaries>();
-        CameraShake cameraShake = Obj("CameraShake", camera).AddComponent<CameraShake>();
+        camera.AddComponent<CameraShake>();
 
         Game game = Obj("Game").AddComponent<Game>();
         Obj("FXManager").AddComponent<FXManager>();
@@ -183,7 +183,7 @@ public static class Scenes
         hud.healthText = Text("health", hud.gameObject);
         hud.bossHealthBar = Obj("BossHealthBar", hud.gameObject).AddComponent<BossHealthBar>();
         hud.bossHealthBar.bar = Sprite<tk2dSprite>("bossHealth", hud.bossHealthBar.gameObject);
-        hud.gameObject.AddComponent<MatchRotation>().matchTransform = cameraShake.transform;
+        hud.gameObject.AddComponent<MatchRotation>().matchTransform = camera.transform;
         ComboSystemHUD combo = hud.gameObject.AddComponent<ComboSystemHUD>();
         combo.container = Obj("Combo", hud.gameObject);
         combo.bar = Sprite<tk2dSprite>("comboBar", combo.container);

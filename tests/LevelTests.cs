@@ -147,7 +147,8 @@ public class LevelTests
             }
         }
         map.currentLevel = 3;
-        while (!DarkLevel.isDarkLevel) game.darkLevel.reset();
+        for (int roll = 0; roll < 300 && !DarkLevel.isDarkLevel; roll++) game.darkLevel.reset();
+        Assert.True(DarkLevel.isDarkLevel);
         Assert.True(game.darkLevel.gameObject.activeSelf);
         float size = game.darkLevel.currentSprite.scale.x;
         Run("wait 0.3");
@@ -171,11 +172,16 @@ public class LevelTests
         Assert.Equal(720, camera.position.x, 1);
         Assert.Equal(192, camera.position.y, 1);
 
-        game.ShakeScreen(0.5f, 10f);
+        player.takeHit();
         Steps(3);
         Assert.NotEqual(720, camera.position.x);
+        Assert.NotEqual(0, camera.eulerAngles.z);
+        Assert.InRange(camera.eulerAngles.z, -3f, 3f);
+        Assert.Equal(camera.eulerAngles.z, game.hud.transform.eulerAngles.z);
         Run("wait 1");
         Assert.Equal(720, camera.position.x, 1);
+        Assert.Equal(0, camera.eulerAngles.z);
+        Assert.Equal(0, game.hud.transform.eulerAngles.z);
     }
 
     [Fact]
@@ -185,15 +191,17 @@ public class LevelTests
         Only<Bat>();
         game.paused = true;
         CameraShake shake = CameraShake.Instance;
-        Vector3 before = Camera.main.transform.position;
+        Transform camera = Camera.main.transform;
+        Assert.Same(camera, shake.transform);
+        Vector3 before = camera.position;
         shake.screenShake(4f, 0.25f);
         Run("wait 0.1");
-        Assert.NotEqual(before.x, Camera.main.transform.position.x);
-        Assert.InRange(shake.transform.localEulerAngles.z, -4f, 4f);
-        Assert.Equal(shake.transform.eulerAngles.z, game.hud.transform.eulerAngles.z);
+        Assert.NotEqual(before.x, camera.position.x);
+        Assert.InRange(camera.localEulerAngles.z, -4f, 4f);
+        Assert.Equal(camera.eulerAngles.z, game.hud.transform.eulerAngles.z);
         Run("wait 0.5");
         Assert.Equal(0, shake.shakeTime, 1);
-        Assert.Equal(new Vector3(0, 0, -10), shake.transform.localPosition);
+        Assert.Equal(new Vector3(0, 0, -10), camera.localPosition);
     }
 
     [Fact]

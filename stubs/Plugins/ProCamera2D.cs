@@ -1,5 +1,5 @@
 // Stand-in for the ProCamera2D camera plug-in: the camera follows its target transform, kept inside
-// the numeric boundaries on the same object, and a shake offsets it for the shake's duration.
+// the numeric boundaries on the same object, and a shake offsets and rolls it for the shake's duration.
 using UnityEngine;
 
 namespace Com.LuisPedroFonseca.ProCamera2D
@@ -41,6 +41,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
     {
         public Vector2 offset;
         private Vector2 strength;
+        private Vector3 rotation;
         private float duration;
         private float timeLeft;
         private bool ignoreTimeScale;
@@ -56,6 +57,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         {
             this.duration = timeLeft = duration;
             this.strength = strength;
+            this.rotation = rotation;
             this.ignoreTimeScale = ignoreTimeScale;
         }
 
@@ -64,11 +66,14 @@ namespace Com.LuisPedroFonseca.ProCamera2D
             if (timeLeft <= 0)
             {
                 offset = Vector2.zero;
+                if (duration > 0) transform.localEulerAngles = Vector3.zero;
+                duration = 0;
                 return;
             }
             timeLeft -= ignoreTimeScale ? Engine.FrameTime : Time.deltaTime;
             float fade = Mathf.Max(0, timeLeft) / duration;
             offset = new Vector2(Random.Range(-strength.x, strength.x) * fade, Random.Range(-strength.y, strength.y) * fade);
+            transform.localEulerAngles = new Vector3(0, 0, Random.Range(-rotation.z, rotation.z) * fade);
         }
     }
 }
