@@ -58,15 +58,18 @@ public class Map : MonoBehaviour {
 
         if (c == '#') {
             tiles[row, col] = 1;
-        } else if (c == 'P') {
+        }
+        else if (c == 'P') {
             playerStartX = col;
             playerStartY = row;
-        } else if (c == 'E') {
+        }
+        else if (c == 'E') {
             exit = new GameObject("Exit");
             exit.AddComponent<tk2dSprite>().SetSprite("exit");
             exit.transform.localPosition = new Vector3(x, y, 0);
             exitRect = new Bounds(new Vector3(x, y, 0), new Vector3(Game.tileW, Game.tileH, 0));
-        } else if (c == 'o') {
+        }
+        else if (c == 'o') {
             Coin coin = (Coin)createEntity("Coin");
             coin.alive = true;
             coin.collisionW = 16;
@@ -78,17 +81,22 @@ public class Map : MonoBehaviour {
             coin.updateRect();
             coin.applyTransform();
             pickups.Add(coin);
-        } else if (c == 'b') {
+        }
+        else if (c == 'b') {
             InstantiateEnemy("Bat", x, y);
-        } else if (c == 'f') {
+        }
+        else if (c == 'f') {
             InstantiateEnemy("Frog", x, y);
-        } else if (c == 'x') {
+        }
+        else if (c == 'x') {
             InstantiateEnemy("CrushBlock", x, y);
-        } else if (c == 's' || c == 't' || c == 'd') {
+        }
+        else if (c == 's' || c == 't' || c == 'd') {
             Cannon cannon = (Cannon)createEntity("Cannon");
             cannon.cannonType = c == 's' ? CannonType.straight : c == 't' ? CannonType.TiltedCannon : CannonType.DownCannon;
             spawnEnemy(cannon, x, y);
-        } else if (c == 'B') {
+        }
+        else if (c == 'B') {
             boss = (Boss)InstantiateEnemy("Boss", x, y);
         }
     }

@@ -57,25 +57,35 @@ public class PlayerStats {
         if (upgrade == 1) {
             maxHealth = Mathf.Min(maxHealth + 1, maxHealthUpdate);
             health = Mathf.Min(health + 1, maxHealth);
-        } else if (upgrade == 2) {
+        }
+        else if (upgrade == 2) {
             pickupPointsModifier += 0.1f;
-        } else if (upgrade == 3) {
+        }
+        else if (upgrade == 3) {
             doubleJump = true;
-        } else if (upgrade == 4) {
+        }
+        else if (upgrade == 4) {
             attackRange += 8;
-        } else if (upgrade == 5) {
+        }
+        else if (upgrade == 5) {
             health = maxHealth;
-        } else if (upgrade == 6) {
+        }
+        else if (upgrade == 6) {
             flyingStopChase = true;
-        } else if (upgrade == 7) {
+        }
+        else if (upgrade == 7) {
             vampiric = true;
-        } else if (upgrade == 8) {
+        }
+        else if (upgrade == 8) {
             airAttacks = 2;
-        } else if (upgrade == 9) {
+        }
+        else if (upgrade == 9) {
             resurrection = true;
-        } else if (upgrade == 10) {
+        }
+        else if (upgrade == 10) {
             enemyPointsModifier += 0.1f;
-        } else if (upgrade == 11) {
+        }
+        else if (upgrade == 11) {
             // There are no potions in the levels, so the strength is only kept.
             potionStrength = 2;
         }

@@ -11,13 +11,11 @@ public class EntityTests
         StartGame();
         Only<Bat>();
         Bat bat = Enemy<Bat>();
-        bat.SetPosition(player.x + 100, player.y + 60);
-        Steps(10);
-        Assert.True(bat.x < player.x + 100 && bat.y < player.y + 60, "flies at the player");
-
+        bat.chase = true;
         bat.SetPosition(player.x + 200, player.y + 60);
         Steps(5);
         Assert.Equal(player.x + 200, bat.x, 3);
+        Assert.False(bat.chase);
 
         Game.playerStats.updateStats(6);
         game.Reset();

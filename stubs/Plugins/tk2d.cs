@@ -19,11 +19,10 @@ public class tk2dTextMesh : MonoBehaviour
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-    /// <summary>Stops every animator's clock while set.</summary>
+    /// <summary>Set by the game while its animations are paused.</summary>
     public static bool g_Paused;
 
     public string clip;
-    public float clipTime;
 
     public void Play(string name)
     {
@@ -33,12 +32,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     public void PlayFrom(string name, float time)
     {
         clip = name;
-        clipTime = time;
-    }
-
-    void Update()
-    {
-        if (!g_Paused) clipTime += Time.deltaTime;
     }
 }
 

@@ -84,9 +84,7 @@ namespace UnityEngine
     {
         static System.Random random = new System.Random();
 
-        public static void InitState(int seed) { random = new System.Random(seed); }
-
-        /// <summary>A float from min to max, both included.</summary>
+        /// <summary>A float from min up to max, max left out.</summary>
         public static float Range(float min, float max) { return min + (float)(random.NextDouble() * (max - min)); }
 
         /// <summary>An int from min up to max, max left out.</summary>
