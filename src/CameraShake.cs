@@ -90,7 +90,9 @@ public class CameraShake : MonoBehaviour {
 
             if (shakeTime <= 0) {
                 shakeOffset = Vector2.zero;
-                // When the shake ends, this object is tweened back to (0, 0, -10) over 0.1 s.
+                transform.localEulerAngles = Vector3.zero;
+                // When the shake ends, the roll is cleared and this object is tweened back to
+                // (0, 0, -10) over 0.1 s.
                 LeanTween.moveLocal(gameObject, new Vector3(0, 0, -10), 0.1f).setEase(LeanTweenType.easeOutSine);
                 return;
             }

@@ -41,6 +41,8 @@ public class Intro : MonoBehaviour
             return;
         }
 
+        startingGame = true;
+
         StopCoroutine("StartGame");
         StartCoroutine("StartGame");
     }
@@ -113,6 +115,8 @@ public class Intro : MonoBehaviour
         // If the player has not tapped by the end of the run, the game starts by itself.
         if (!startingGame)
         {
+            startingGame = true;
+
             StopCoroutine("StartGame");
             StartCoroutine("StartGame");
         }

@@ -52,11 +52,9 @@ public class TutorialMenu : MonoBehaviour {
 		fadeLayer.FadeOut(0);
 	}
 	
-	/// <summary>
-	/// Unlike close, this path does not pop the back stack.
-	/// </summary>
 	public void onDontShowAgain () {
 		if(!actionSelected) {
+			NoodleBackHandler.backHandlerInstance.PopStack();
 			actionSelected = true;
 			PlayerPrefs.SetInt("disableTutorial", 1);
 			PlayerPrefs.Save();

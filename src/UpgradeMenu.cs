@@ -51,14 +51,15 @@ public class UpgradeMenu : MonoBehaviour
 		button1.currentSprite.color = new Color(1,1,1,0.5f);
 		button2.currentSprite.color = new Color(1,1,1,0.5f);
 		button3.currentSprite.color = new Color(1,1,1,0.5f);
-		// Defaults used when a roll below finds no free slot. In that case a button keeps its
-		// previous frame.
+		// 0 is kept when a roll below finds no free slot, and that button is hidden.
 		item1 = 1;
-		item2 = 1;
-		item3 = 1;
+		item2 = 0;
+		item3 = 0;
 		selectedItem = 1;
 
 		rollButtons();
+		button2.gameObject.SetActive(item2 > 0);
+		button3.gameObject.SetActive(item3 > 0);
 		// The first item's text is loaded but then blanked below, so nothing is described until a
 		// button is picked.
 		selectedItem = item1;
@@ -83,9 +84,8 @@ public class UpgradeMenu : MonoBehaviour
 			upgradesContainer.SetActive (true);
 		}
 		
-		// Range(0f,1f) can return exactly 1, which gives 12; the scan below indexes upgrades[11]
-		// in that case. Otherwise the start is 1 to 11.
-		int result1 = Mathf.FloorToInt(UnityEngine.Random.Range(0f,1f)*11)+1;
+		// The start is 1 to 11.
+		int result1 = UnityEngine.Random.Range(1,12);
 		
 		// Walks forward from a random start and wraps 11 back to 1, taking the first free slot.
 		// This checks all 11 slots once.
@@ -102,11 +102,10 @@ public class UpgradeMenu : MonoBehaviour
 			}
 		}
 		
-		result1 = Mathf.FloorToInt(UnityEngine.Random.Range(0f,1f)*11)+1;
+		result1 = UnityEngine.Random.Range(1,12);
 		
 		for(int i=0; i<11; ++i) {
-			// Must differ from item1. If fewer than two upgrades are free, item2 keeps its default
-			// of 1.
+			// Must differ from item1. If fewer than two upgrades are free, item2 stays 0.
 			if(Game.playerStats.upgrades[result1-1] == 0 && result1 != item1) {
 				item2 = result1;
 				button2.gotoAndStop(result1-1);
@@ -119,7 +118,7 @@ public class UpgradeMenu : MonoBehaviour
 			}
 		}
 		
-		result1 = Mathf.FloorToInt(UnityEngine.Random.Range(0f,1f)*11)+1;
+		result1 = UnityEngine.Random.Range(1,12);
 		
 		for(int i=0; i<11; ++i) {
 			if(Game.playerStats.upgrades[result1-1] == 0 && result1 != item1 && result1 != item2) {
@@ -181,8 +180,9 @@ public class UpgradeMenu : MonoBehaviour
 					Game.playerStats.upgrades[selectedItem-1] = 1;
 				}
 				
-				// Once max health reaches the cap, whatever was picked is also marked taken.
-				if(Game.playerStats.maxHealth >= PlayerStats.maxHealthUpdate) {
+				// Once max health reaches the cap, counting this pick, whatever was picked is also
+				// marked taken.
+				if(Game.playerStats.maxHealth + (selectedItem == 1 ? 1 : 0) >= PlayerStats.maxHealthUpdate) {
 					Game.playerStats.upgrades[selectedItem-1] = 1;
 				}
 				

@@ -58,6 +58,7 @@ public class LevelTests
     {
         StartGame();
         Only<Bat>();
+        Game.playerStats.maxHealth = 5;
         for (int i = 3; i < 11; i++) Game.playerStats.upgrades[i] = 1;
         ReachExit();
         string menu = Show();
@@ -71,7 +72,8 @@ public class LevelTests
         Assert.Contains("upgradeName: VALIANT HEART", Show());
         Assert.Contains("upgradeDescription: Increase maximum health by one", Show());
         Run("click ok", "wait 2");
-        Assert.Equal(4, Game.playerStats.maxHealth);
+        Assert.Equal(6, Game.playerStats.maxHealth);
+        Assert.Equal(1, Game.playerStats.upgrades[0]);
         Assert.Equal(2, map.currentLevel);
         Assert.False(game.upgradeMenu.gameObject.activeSelf);
         Assert.Contains("levelText: LEVEL 1 - 2", Show());
@@ -202,6 +204,7 @@ public class LevelTests
         Run("wait 0.5");
         Assert.Equal(0, shake.shakeTime, 1);
         Assert.Equal(new Vector3(0, 0, -10), camera.localPosition);
+        Assert.Equal(0f, camera.localEulerAngles.z);
     }
 
     [Fact]
