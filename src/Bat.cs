@@ -15,6 +15,6 @@ public class Bat : FlyingEnemy {
         points = 15;
         // When the stat is set, the bat still turns to face the player but never moves toward
         // them.
-        ignoreChase = Game.playerStats.flyingStopChase ? true : false;
+        ignoreChase = Game.playerStats.flyingStopChase;
     }
 }

@@ -59,7 +59,7 @@ public class CameraShake : MonoBehaviour {
         Vector3 extraCamPos = tkCamera.transform.position;
         // The offset is added to the current position rather than to a base position, so offsets
         // build up across updates until the tween below resets them.
-        extraCamPos += new Vector3(shakeOffset.x * 1, shakeOffset.y * 1, 0);
+        extraCamPos += new Vector3(shakeOffset.x, shakeOffset.y, 0);
         tkCamera.transform.position = extraCamPos;
     }
 

@@ -47,7 +47,7 @@ public class Cannonball : Entity {
     public override void applyGravity(float dt) {
         if (gravity != 0) {
             // Velocity is in units per tick scaled by dt; fall speed is capped at -20.
-            yVel += (-gravity) * dt;
+            yVel -= gravity * dt;
             if (yVel < -20) {
                 yVel = -20;
             }

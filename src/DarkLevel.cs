@@ -12,7 +12,7 @@ public class DarkLevel : MonoBehaviour {
         // so the real odds are 21% or 41%.
         int chance = Game.hardMode ? 40 : 20;
 
-        isDarkLevel = Random.Range(0, 100) <= chance ? true : false;
+        isDarkLevel = Random.Range(0, 100) <= chance;
         // Levels below 3 and from 13 up are never dark, whatever the roll.
         if (Game.Instance.map.currentLevel < 3) {
             isDarkLevel = false;

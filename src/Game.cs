@@ -210,7 +210,7 @@ public class Game : MonoBehaviour
 		NoodleBackHandler.backHandlerInstance.PushToBackStack(hud.pauseClicked);
 
 		//keep track of whether or not we've seen the tutorial
-		bool disableTut = PlayerPrefs.GetInt("disableTutorial", 0) > 0 ? true : false;
+		bool disableTut = PlayerPrefs.GetInt("disableTutorial", 0) > 0;
 		// The tutorial appears only once per session on level 1 of normal mode, unless the saved
 		// preference turns it off.
 		if (gameMode == GameMode.NormalMode &&

@@ -23,8 +23,8 @@ public static class Main
         hardModeUnlocked = PlayerPrefs.GetInt("hardModeUnlocked", 0) > 0 ? true : false;
 
         // Sound and music default to on (1) when no preference is saved yet.
-        AudioManager.Instance.sfxEnabled = PlayerPrefs.GetInt("sfx_enabled", 1) > 0 ? true : false;
-        AudioManager.Instance.musicEnabled = PlayerPrefs.GetInt("music_enabled", 1) > 0 ? true : false;
+        AudioManager.Instance.sfxEnabled = PlayerPrefs.GetInt("sfx_enabled", 1) > 0;
+        AudioManager.Instance.musicEnabled = PlayerPrefs.GetInt("music_enabled", 1) > 0;
     }
 
     /// <summary>

@@ -71,13 +71,13 @@ public class TitleScreen : MonoBehaviour
 		// Alpha moves 1 unit per second between 0.25 and 1, so one full pulse takes about 1.5 s.
 		if(alphaUp) {
 			
-			alpha+= Time.deltaTime*1;
+			alpha+= Time.deltaTime;
 			if(alpha >= 1) {
 				alpha = 1;
 				alphaUp = false;
 			}
 		} else {
-			alpha+= -Time.deltaTime*1;
+			alpha-= Time.deltaTime;
 			if(alpha <= 0.25f) {
 				alpha = 0.25f;
 				alphaUp = true;

@@ -60,13 +60,13 @@ public class WinMenu : CustomWindow {
 	public void Update() {
 		if(alphaUp) {
 			
-			alpha+= Time.deltaTime*1;
+			alpha+= Time.deltaTime;
 			if(alpha >= 1) {
 				alpha = 1;
 				alphaUp = false;
 			}
 		} else {
-			alpha+= -Time.deltaTime*1;
+			alpha-= Time.deltaTime;
 			if(alpha <= 0.25f) {
 				alpha = 0.25f;
 				alphaUp = true;
