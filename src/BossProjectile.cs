@@ -56,14 +56,12 @@ public class BossProjectile : Entity {
 
     public void getVelocity() {
         if (type == 1) {
-            float thisX = x;
-            float thisY = y;
             float playerX = Game.Instance.player.x;
             float playerY = Game.Instance.player.y;
 
             // Type 1 is aimed once at firing and does not home afterwards.
-            xVel = SimpleTrig.getXvel(thisX, thisY, playerX, playerY, maxVel);
-            yVel = SimpleTrig.getYvel(thisX, thisY, playerX, playerY, maxVel);
+            xVel = SimpleTrig.getXvel(x, y, playerX, playerY, maxVel);
+            yVel = SimpleTrig.getYvel(x, y, playerX, playerY, maxVel);
         }
         else if (type == 2) {
 			// Types 2, 4, 6 and 8 are the straight directions at speed 4, and 3, 5, 7 and 9 are
@@ -143,7 +141,7 @@ public class BossProjectile : Entity {
         }
         if (yVel < 0) {
             if (Game.tileInfo.tileData[downLeft] == 2 ||
-                (Game.tileInfo.tileData[downRight] == 2 && yVel != 0)) {
+                Game.tileInfo.tileData[downRight] == 2) {
                 die();
             }
         }

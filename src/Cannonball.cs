@@ -95,7 +95,7 @@ public class Cannonball : Entity {
         }
         if (yVel < 0) {
             if (Game.tileInfo.tileData[downLeft] == 2 ||
-                (Game.tileInfo.tileData[downRight] == 2 && yVel != 0)) {
+                Game.tileInfo.tileData[downRight] == 2) {
                 die();
             }
         }

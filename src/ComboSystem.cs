@@ -63,11 +63,6 @@ public class ComboSystem {
         }
 
         comboTime -= dt;
-        // barScale is worked out here but not used; the HUD computes its own value.
-        float barScale = (comboTime / comboTimeMax);
-        if (barScale < 0) {
-            barScale = 0;
-        }
 
         if (comboTime <= 0) {
             active = false;

@@ -26,11 +26,11 @@ public class Head : BasicEntity
         removed = false;
 
         scaleX = dir;
-		rotation = UnityEngine.Random.Range(0, 360);
+		rotation = Random.Range(0, 360);
 		// xVel is a whole number from -8 to 8 and yVel from 8 to 12 (13 only when Random.Range
 		// returns exactly 1), so the head always starts by rising.
-		xVel = Mathf.Round(UnityEngine.Random.Range(0f, 1f) * 16) - 8;
-		yVel = Mathf.Floor(UnityEngine.Random.Range(0f, 1f) * 5) + 8;
+		xVel = Mathf.Round(Random.Range(0f, 1f) * 16) - 8;
+		yVel = Mathf.Floor(Random.Range(0f, 1f) * 5) + 8;
     }
 
 	public override void onEnterFrame(float dt)

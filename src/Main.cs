@@ -97,9 +97,7 @@ public static class Main
     public static int getHighScore(GameMode gameMode)
     {
         string scoreKeyName = highScoreKeyName(gameMode);
-        int prevHighScore = PlayerPrefs.GetInt(scoreKeyName, 0);
-
-        return prevHighScore;
+        return PlayerPrefs.GetInt(scoreKeyName, 0);
     }
 
     public static int getHighScore()

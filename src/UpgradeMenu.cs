@@ -85,7 +85,7 @@ public class UpgradeMenu : MonoBehaviour
 		}
 		
 		// The start is 1 to 11.
-		int result1 = UnityEngine.Random.Range(1,12);
+		int result1 = Random.Range(1,12);
 		
 		// Walks forward from a random start and wraps 11 back to 1, taking the first free slot.
 		// This checks all 11 slots once.
@@ -102,7 +102,7 @@ public class UpgradeMenu : MonoBehaviour
 			}
 		}
 		
-		result1 = UnityEngine.Random.Range(1,12);
+		result1 = Random.Range(1,12);
 		
 		for(int i=0; i<11; ++i) {
 			// Must differ from item1. If fewer than two upgrades are free, item2 stays 0.
@@ -118,7 +118,7 @@ public class UpgradeMenu : MonoBehaviour
 			}
 		}
 		
-		result1 = UnityEngine.Random.Range(1,12);
+		result1 = Random.Range(1,12);
 		
 		for(int i=0; i<11; ++i) {
 			if(Game.playerStats.upgrades[result1-1] == 0 && result1 != item1 && result1 != item2) {
