@@ -161,7 +161,7 @@ public class Game : MonoBehaviour
 				// The camera is clamped one tile below the map top and one tile above the bottom
 				// edge at 32.
 				boundaries.TopBoundary = (map.mapH - 1) * tileH;
-				boundaries.BottomBoundary = 32f;
+				boundaries.BottomBoundary = tileH;
 				boundaries.LeftBoundary = 0;
 				// Boss levels lock the camera to 640 units wide; other levels allow two screens, 2
 				// * 480 = 960.
@@ -172,7 +172,7 @@ public class Game : MonoBehaviour
 				AudioManager.Instance.PlayMusic("game");
 
 				boundaries.TopBoundary = (map.mapH - 1) * tileH;
-				boundaries.BottomBoundary = 32f;
+				boundaries.BottomBoundary = tileH;
 				boundaries.LeftBoundary = 0;
 				boundaries.RightBoundary = 2 * screenW;
 			}
@@ -182,7 +182,7 @@ public class Game : MonoBehaviour
 			AudioManager.Instance.PlayMusic("game");
 
 			boundaries.TopBoundary = (map.mapH - 1) * tileH;
-			boundaries.BottomBoundary = 32f;
+			boundaries.BottomBoundary = tileH;
 			boundaries.LeftBoundary = 0;
 			boundaries.RightBoundary = 2 * screenW;
 		}
@@ -255,7 +255,7 @@ public class Game : MonoBehaviour
 		}
 
 		//pause button
-		hud.pauseButton.EnableButton(Instance.state == 1);
+		hud.pauseButton.EnableButton(Instance.state == STATE_PLAY);
 
 		fixedTimer.update();
 		while (fixedTimer.step())

@@ -124,38 +124,38 @@ public class PauseMenu : MonoBehaviour
 	/// 2". Any other value, 13 and up or 0 or less, shows "FINAL FIGHT". Endless mode shows the raw
 	/// number with group separators.
 	/// </summary>
-	public string getLevelText(int l) {
+	public string getLevelText(int level) {
 		string levelString = string.Empty;
 		if(Game.gameMode == GameMode.EndlessMode) {
-			levelString = "ENDLESS MODE: LEVEL "+l.ToString("N0");
+			levelString = "ENDLESS MODE: LEVEL "+level.ToString("N0");
 		} else {
 			string prefix = string.Empty;
 			if(Game.gameMode == GameMode.HardMode) {
 				prefix = "HARD MODE: ";
 			}
-			if(l == 1) {
+			if(level == 1) {
 				levelString = prefix+"LEVEL 1 - 1";
-			} else if(l == 2) {
+			} else if(level == 2) {
 				levelString = prefix+"LEVEL 1 - 2";
-			} else if(l == 3) {
+			} else if(level == 3) {
 				levelString = prefix+"LEVEL 1 - 3";
-			} else if(l == 4) {
+			} else if(level == 4) {
 				levelString = prefix+"LEVEL 2 - 1";
-			} else if(l == 5) {
+			} else if(level == 5) {
 				levelString = prefix+"LEVEL 2 - 2";
-			} else if(l == 6) {
+			} else if(level == 6) {
 				levelString = prefix+"LEVEL 2 - 3";
-			} else if(l == 7) {
+			} else if(level == 7) {
 				levelString = prefix+"LEVEL 3 - 1";
-			} else if(l == 8) {
+			} else if(level == 8) {
 				levelString = prefix+"LEVEL 3 - 2";
-			} else if(l == 9) {
+			} else if(level == 9) {
 				levelString = prefix+"LEVEL 3 - 3";
-			} else if(l == 10) {
+			} else if(level == 10) {
 				levelString = prefix+"LEVEL 4 - 1";
-			} else if(l == 11) {
+			} else if(level == 11) {
 				levelString = prefix+"LEVEL 4 - 2";
-			} else if(l == 12) {
+			} else if(level == 12) {
 				levelString = prefix+"LEVEL 4 - 3";
 			} else {
 				levelString = prefix+"FINAL FIGHT";

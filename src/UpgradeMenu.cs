@@ -85,50 +85,50 @@ public class UpgradeMenu : MonoBehaviour
 		}
 		
 		// The start is 1 to 11.
-		int result1 = Random.Range(1,12);
+		int upgrade = Random.Range(1,12);
 		
 		// Walks forward from a random start and wraps 11 back to 1, taking the first free slot.
 		// This checks all 11 slots once.
 		for(int i=0; i<11; ++i) {
-			if(Game.playerStats.upgrades[result1-1] == 0) {
-				item1 = result1;
-				button1.gotoAndStop(result1-1);
+			if(Game.playerStats.upgrades[upgrade-1] == 0) {
+				item1 = upgrade;
+				button1.gotoAndStop(upgrade-1);
 				break;
 			} else {
-				result1++;
-				if(result1 > 11) {
-					result1 = 1;
+				upgrade++;
+				if(upgrade > 11) {
+					upgrade = 1;
 				}
 			}
 		}
 		
-		result1 = Random.Range(1,12);
+		upgrade = Random.Range(1,12);
 		
 		for(int i=0; i<11; ++i) {
 			// Must differ from item1. If fewer than two upgrades are free, item2 stays 0.
-			if(Game.playerStats.upgrades[result1-1] == 0 && result1 != item1) {
-				item2 = result1;
-				button2.gotoAndStop(result1-1);
+			if(Game.playerStats.upgrades[upgrade-1] == 0 && upgrade != item1) {
+				item2 = upgrade;
+				button2.gotoAndStop(upgrade-1);
 				break;
 			} else {
-				result1++;
-				if(result1 > 11) {
-					result1 = 1;
+				upgrade++;
+				if(upgrade > 11) {
+					upgrade = 1;
 				}
 			}
 		}
 		
-		result1 = Random.Range(1,12);
+		upgrade = Random.Range(1,12);
 		
 		for(int i=0; i<11; ++i) {
-			if(Game.playerStats.upgrades[result1-1] == 0 && result1 != item1 && result1 != item2) {
-				item3 = result1;
-				button3.gotoAndStop(result1-1);
+			if(Game.playerStats.upgrades[upgrade-1] == 0 && upgrade != item1 && upgrade != item2) {
+				item3 = upgrade;
+				button3.gotoAndStop(upgrade-1);
 				break;
 			} else {
-				result1++;
-				if(result1 > 11) {
-					result1 = 1;
+				upgrade++;
+				if(upgrade > 11) {
+					upgrade = 1;
 				}
 			}
 		}
